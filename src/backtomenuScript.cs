@@ -91,8 +91,8 @@ public class backtomenuScript : MonoBehaviour {
 		pointSpace [6].texture = pC.pointNum [tmp / 1000000];
 		point -= tmp;
 		//10,000,000
-		tmp = point % 10000000;
-		pointSpace [7].texture = pC.pointNum [tmp / 1000000];
+		tmp = point % 100000000;
+		pointSpace [7].texture = pC.pointNum [tmp / 10000000];
 		point -= tmp;
 	
 		// Mouse release and touch end are both accepted; a touch only counts when it ends over the

@@ -226,8 +226,8 @@ public class playerControl : MonoBehaviour {
 		pointSpace [6].texture = pointNum [tmp / 1000000];
 		point -= tmp;
 		//10,000,000
-		tmp = point % 10000000;
-		pointSpace [7].texture = pointNum [tmp / 1000000];
+		tmp = point % 100000000;
+		pointSpace [7].texture = pointNum [tmp / 10000000];
 		point -= tmp;
 
 		int speed;
