@@ -104,7 +104,8 @@ namespace UnityEngine {
 		}
 
 		private static string F(float value) {
-			return value.ToString("0.##", CultureInfo.InvariantCulture);
+			// Rounded first, so a tiny negative shows as 0, not -0.
+			return ((float)Math.Round(value, 2) + 0f).ToString("0.##", CultureInfo.InvariantCulture);
 		}
 	}
 
