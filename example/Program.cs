@@ -44,7 +44,7 @@ public static class Program {
 		Application.AddScene("title", Title);
 		Application.AddScene("mall", Mall);
 		Application.LoadLevel("title");
-		Application.Frame();
+		Application.EndFrame();
 	}
 
 	/// <summary>One line of input: a frame with that input, a number of idle frames, or the screen as text.</summary>

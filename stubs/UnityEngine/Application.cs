@@ -36,6 +36,11 @@ namespace UnityEngine {
 			Wake();
 			foreach (MonoBehaviour script in Scripts().Where(s => s.started).ToList())
 				if (script.gameObject.activeInHierarchy) Call(script, "Update");
+			EndFrame();
+		}
+
+		/// <summary>The end of a frame alone; the host calls it to load its first scene.</summary>
+		public static void EndFrame() {
 			foreach (GameObject gone in destroyed) {
 				gone.transform.parent = null;
 				Remove(gone);
