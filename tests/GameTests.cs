@@ -20,12 +20,17 @@ public class GameTests : IDisposable {
 		Program.Start();
 	}
 
-	/// <summary>From the title into a run: start, hide the tutorial, OK, and one frame of play.</summary>
-	private void Run(int best = 0) {
+	/// <summary>From the title into the mall, where the shopping list shows.</summary>
+	private void Mall(int best = 0) {
 		Start(best);
 		Play("click 634 171", "wait 5");
 		check = GameObject.Find("GUIcheckList").GetComponent<checkListScript>();
 		player = check.cube.GetComponent<playerControl>();
+	}
+
+	/// <summary>Then into a run: hide the tutorial, OK, and one frame of play.</summary>
+	private void Run(int best = 0) {
+		Mall(best);
 		Play("Space", "click 634 150", "");
 	}
 
@@ -68,9 +73,7 @@ public class GameTests : IDisposable {
 
 	[Fact]
 	public void ShoppingListIsDrawnAndOnlyOkStartsTheRun() {
-		Start();
-		Play("click 634 171", "wait 5");
-		check = GameObject.Find("GUIcheckList").GetComponent<checkListScript>();
+		Mall();
 		Assert.True(check.itemNeeded.Sum() > 0);
 		Assert.Equal(check.itemNeeded.Select(n => n.ToString()), check.itemSpace.Select(s => s.texture.name));
 		Play("click 634 150");
