@@ -9,7 +9,7 @@ public class titleScript: MonoBehaviour {
 	public Texture[] pointNum=new Texture[10];
 	public GUITexture[] pointSpace=new GUITexture[8];
 	private hightestPoint hP;
-	private bool startNot;
+	private bool started;
 	private Vector2 scale2D;
 
 	void Awake(){
@@ -59,14 +59,14 @@ public class titleScript: MonoBehaviour {
 		pointRemain-=remainingNum;}
 	
 	void Update () {
-		if (startNot.Equals(false)){
+		if (started.Equals(false)){
 			// The button shows pressed while the mouse is over it or a touch begins on it. Release
-			// starts play once. After that, startNot keeps it pressed and stops the sound
+			// starts play once. After that, started keeps it pressed and stops the sound
 			// repeating.
 			if (Input.touchCount>0 && Input.GetTouch(0).phase==TouchPhase.Began&&buttonStart.HitTest(Input.GetTouch(0).position) ||buttonStart.HitTest(Input.mousePosition)){
 				buttonStart.texture=startPic[1];
 				if (Input.GetMouseButtonUp(0)||Input.touchCount>0&&Input.GetTouch(0).phase==TouchPhase.Ended&&buttonStart.HitTest(Input.GetTouch(0).position)){
-					startNot=true;
+					started=true;
 					Instantiate(soundYab,new Vector3(0,0,-10),transform.rotation);
 			}}
 			else buttonStart.texture=startPic[0];}
