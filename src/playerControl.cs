@@ -29,8 +29,8 @@ public class playerControl : MonoBehaviour {
 	private int playerPos = 1;
 	private bool dodgeReady = true;
 	public int playerLife = 3;
-	private int moneyOrgin = 0;
-	private int pointOrgin = 0;
+	private int moneyShown = 0;
+	private int pointShown = 0;
 	private float dodgeTimer = 0;
 	public bool dodgeBool = false;
 	private Vector2[] touchPos = new Vector2[2];
@@ -149,7 +149,7 @@ public class playerControl : MonoBehaviour {
 
 	//Display
 	private void moneyDisplay () {
-		int money = moneyOrgin;
+		int money = moneyShown;
 		int tmp = money % 10;
 		moneySpace [0].texture = moneyNum [tmp];
 		money -= tmp;
@@ -171,16 +171,16 @@ public class playerControl : MonoBehaviour {
 		money -= tmp;
 		int speed;
 		// The shown value counts toward the real one by 3 when the gap is over 12, otherwise by 1.
-		if (Mathf.Abs (moneyCurrent - moneyOrgin) > 12) {
+		if (Mathf.Abs (moneyCurrent - moneyShown) > 12) {
 			speed = 3;
 		} else {
 			speed = 1;
 		}
-		if (moneyCurrent != moneyOrgin) {
-			if (moneyOrgin < moneyCurrent){
-				moneyOrgin += speed;
+		if (moneyCurrent != moneyShown) {
+			if (moneyShown < moneyCurrent){
+				moneyShown += speed;
 			}else{
-				moneyOrgin -= speed;
+				moneyShown -= speed;
 			}
 		}
 	}
@@ -197,7 +197,7 @@ public class playerControl : MonoBehaviour {
 
 	private void pointDisplay () {
 		//0
-		int point = pointOrgin;
+		int point = pointShown;
 		int tmp = point % 10;
 		pointSpace [0].texture = pointNum [tmp];
 		point -= tmp;
@@ -232,8 +232,8 @@ public class playerControl : MonoBehaviour {
 
 		int speed;
 		// Score counts up by 50, 24 or 1 depending on the gap, so large gains animate quickly.
-		if (Mathf.Abs (pointCurrent - pointOrgin) > 24) {
-			if (Mathf.Abs (pointCurrent - pointOrgin) > 50){
+		if (Mathf.Abs (pointCurrent - pointShown) > 24) {
+			if (Mathf.Abs (pointCurrent - pointShown) > 50){
 				speed = 50;
 			}else{
 				speed = 24;
@@ -241,11 +241,11 @@ public class playerControl : MonoBehaviour {
 		} else {
 			speed = 1;
 		}
-		if (pointCurrent != pointOrgin) {
-			if (pointOrgin < pointCurrent){
-				pointOrgin += speed;
+		if (pointCurrent != pointShown) {
+			if (pointShown < pointCurrent){
+				pointShown += speed;
 			}else{
-				pointOrgin -= speed;
+				pointShown -= speed;
 			}
 		}
 	}

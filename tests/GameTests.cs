@@ -262,7 +262,7 @@ public class GameTests : IDisposable {
 	public void ScoreFillsEightDigitSlotsOnHudAndPanel() {
 		Run();
 		player.pointCurrent = 12345678;
-		typeof(playerControl).GetField("pointOrgin", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(player, 12345678);
+		typeof(playerControl).GetField("pointShown", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(player, 12345678);
 		player.playerLife = 0;
 		Play("", "");
 		Assert.Equal("12345678", Digits(player.pointSpace));
