@@ -34,7 +34,7 @@ public class playerControl : MonoBehaviour {
 	private float dodgeTimer = 0;
 	public bool dodgeBool = false;
 	private Vector2[] touchPos = new Vector2[2];
-	private bool work = false;
+	private bool touchBegan = false;
 
 	void Start () {
 		Instantiate (soundStart, new Vector3(0,1,-10), transform.rotation);
@@ -98,10 +98,10 @@ public class playerControl : MonoBehaviour {
 				Touch touch = Input.GetTouch (0);
 				if (touch.phase == TouchPhase.Began){
 					touchPos[0] = Input.GetTouch (0).position;
-					work = true;
-				}else if (work.Equals(true)){
+					touchBegan = true;
+				}else if (touchBegan.Equals(true)){
 					if (Input.GetTouch (0).phase == TouchPhase.Ended) {
-						work = false;
+						touchBegan = false;
 						// Swiping up by more than a tenth of the screen height jumps; any other
 						// tap or swipe moves by screen half.
 						if (statusHurt.Equals (false) && touchPos [1].y - touchPos [0].y > Screen.height * 0.1f) {
@@ -127,7 +127,7 @@ public class playerControl : MonoBehaviour {
 			}
 		}
 		if (dodgeReady.Equals(false)){
-			dodgeClass();
+			dodgeUpdate();
 		}
 		//GUI Display function
 		moneyDisplay ();
@@ -135,7 +135,7 @@ public class playerControl : MonoBehaviour {
 		pointDisplay ();
 	}
 	
-	private void dodgeClass(){
+	private void dodgeUpdate(){
 		dodgeTimer += Time.fixedDeltaTime;
 		// Dodge protects for 1.8 s, then the next dodge is locked until 3 s.
 		if (dodgeTimer > 1.8f) {
