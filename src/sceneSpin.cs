@@ -11,7 +11,7 @@ public class sceneSpin: MonoBehaviour {
 	public Transform[] barrierList=new Transform[5];
 	public float plateSpeed=0.0001f;
 	private int finalPlate=4;
-	private int Level=1;
+	private int barrierCount=1;
 	/// <summary>
 	/// Only plates 3 and 4 get barriers at start, so the nearest plates start clear.
 	/// </summary>
@@ -33,40 +33,40 @@ public class sceneSpin: MonoBehaviour {
 	}plateSpeed+=Time.fixedDeltaTime*0.01f;}
 	void barrierSet(Transform createCast){
 		// Roll 0-99: 10% no barrier, 40% one, 40% two, 10% all three lanes.
-		Level=UnityEngine.Random.Range(0,100);
+		barrierCount=UnityEngine.Random.Range(0,100);
 		Transform tempBarrier;
 		Vector3 position;
 
-		// number 0-2 picks lane x = -1, 0 or 1.
-		int number=UnityEngine.Random.Range(0,3);
+		// lane 0-2 is x = -1, 0 or 1.
+		int lane=UnityEngine.Random.Range(0,3);
 
 
-		if (Level<10) 
-			Level=0; //no barrier
-		else if (Level<50) 
-			Level=1;
-		else if (Level<90) 
-			Level=2;
+		if (barrierCount<10) 
+			barrierCount=0; //no barrier
+		else if (barrierCount<50) 
+			barrierCount=1;
+		else if (barrierCount<90) 
+			barrierCount=2;
 		else 
-			Level=3;
-		switch (Level){
+			barrierCount=3;
+		switch (barrierCount){
 		case 0:
 			break;
 		case 1:
-			position=new Vector3(-1+number,0.5f,createCast.position.z);
+			position=new Vector3(-1+lane,0.5f,createCast.position.z);
 			tempBarrier=Instantiate(barrierList[0],position,createCast.rotation) as Transform;
 			tempBarrier.parent=createCast;
 			tempBarrier.gameObject.SetActive(true);
 			break;
 		case 2:
-			position=new Vector3(-1+number,0.5f,createCast.position.z);
+			position=new Vector3(-1+lane,0.5f,createCast.position.z);
 			tempBarrier=Instantiate(barrierList[0],position,createCast.rotation) as Transform;
 			tempBarrier.parent=createCast;
 			tempBarrier.gameObject.SetActive(true);
 			// The second barrier goes one lane right of the first. From x 1 it wraps to x -1, so
 			// the two never share a lane.
-			if (number!=2) 
-				position=new Vector3(number,0.5f,createCast.position.z);
+			if (lane!=2) 
+				position=new Vector3(lane,0.5f,createCast.position.z);
 			else
 				position=new Vector3(-1,0.5f,createCast.position.z);
 			tempBarrier=Instantiate(barrierList[0],position,createCast.rotation) as Transform;
