@@ -8,8 +8,8 @@ public class statusHurtCount: MonoBehaviour {
 
 
 	/// <summary>
-	/// The hurt marker moves between y 0.855 and -1 each frame, so it flashes. After one second of
-	/// summed fixed steps, statusHurt is cleared, the marker is left visible and this object is
+	/// The player model Anita moves between y 0.855 and -1 each frame, so it flashes. After one second of
+	/// summed fixed steps, statusHurt is cleared, the model is left visible and this object is
 	/// removed.
 	/// </summary>
 	void Update () {
