@@ -8,9 +8,9 @@ public class statusHurtCount: MonoBehaviour {
 
 
 	/// <summary>
-	/// The player model Anita moves between y 0.855 and -1 each frame, so it flashes. After one second of
-	/// summed fixed steps, statusHurt is cleared, the model is left visible and this object is
-	/// removed.
+	/// The player model Anita moves between y 0.855 and -1 each frame, so it flashes. After one
+	/// second of summed fixed steps, statusHurt is cleared, the model is left visible and this
+	/// object is removed.
 	/// </summary>
 	void Update () {
 		timeHurt-=Time.fixedDeltaTime;
